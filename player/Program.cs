@@ -90,7 +90,8 @@ public static class Program
             line += position.y != 0 ? " at (" + position.x + ", " + position.y + ")" : "";
             line += item.transform.eulerAngles.z != 0 ? " turned " + item.transform.eulerAngles.z % 360 + " degrees" : "";
             line += item.GetComponent<Button>()?.enabled == false ? " locked" : "";
-            line += item.GetComponent<AudioSource>() != null ? " volume " + item.GetComponent<AudioSource>().volume : "";
+            AudioSource audio = item.GetComponent<AudioSource>();
+            line += audio != null ? " volume " + audio.volume : "";
             Console.WriteLine(line);
         }
     }

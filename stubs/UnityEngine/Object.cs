@@ -25,7 +25,7 @@ namespace UnityEngine
     /// </summary>
     public class GameObject : Object
     {
-        private readonly List<Component> componentList = new List<Component>();
+        internal readonly List<Component> components = new List<Component>();
 
         public GameObject(string name)
         {
@@ -38,11 +38,6 @@ namespace UnityEngine
 
         public bool activeSelf { get; private set; } = true;
 
-        internal IEnumerable<Component> components
-        {
-            get { return componentList; }
-        }
-
         public void SetActive(bool value)
         {
             activeSelf = value;
@@ -50,13 +45,13 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            return componentList.OfType<T>().FirstOrDefault();
+            return components.OfType<T>().FirstOrDefault();
         }
 
         public T AddComponent<T>() where T : Component, new()
         {
             T component = new T { gameObject = this };
-            componentList.Add(component);
+            components.Add(component);
             return component;
         }
 

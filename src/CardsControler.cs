@@ -216,11 +216,13 @@ public class CardsControler : MonoBehaviour
                 if (pointCalculated > 21)
                 {
                     GameOver();
+                    return;
                 }
             }
             else
             {
                 GameOver();
+                return;
             }
         }
 

@@ -58,9 +58,8 @@ public class ProgressBarControler : MonoBehaviour
             yield return new WaitForSeconds(1);
             startVal -= 1;
             pbText.text = String.Format("{0:00}:{1:00}", (startVal / 60) % 60, startVal % 60);
-            float calculate = (float)startVal;
             // Fill fraction relative to the 120-second start; 60 seconds left gives 0.5.
-            pbImage.fillAmount = calculate / 120;
+            pbImage.fillAmount = startVal / 120f;
 
             // In the last 20 seconds a warning sounds every second and the bar alternates red on
             // even seconds.
